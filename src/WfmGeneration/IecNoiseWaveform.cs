@@ -1,0 +1,23 @@
+namespace WfmGeneration
+{
+    internal partial class Program
+    {
+        private class IecNoiseWaveform : WaveformDescr
+        {
+            public IecNoiseWaveform(string baseName, string displayName)
+                : base(baseName, displayName)
+            {
+            }
+
+            public override void GenerateSignal(SignalGenerator gen, int bitDepth)
+            {
+                gen.AddSilence();
+                _noiseGenerator.Generate(NoiseShape.Iec, gen.Samples,
+                                         gen.SampleRate, LengthInSec, MaxAmpl(bitDepth));
+                gen.AddSilence();
+            }
+
+            private readonly NoiseGenerator _noiseGenerator = new NoiseGenerator();
+        }
+    }
+}
