@@ -384,7 +384,7 @@ namespace WfmGeneration {
 			uint dataChunkTotalLength = 8u + dataChunkDataLength + padByteIfOdd;
 
 			// Only do the know required chunks. Add additional optional chunks as necessary.
-			uint dwFileLength = (4u + fmtChunkDataLength + headerChunkTotalLength + dataChunkTotalLength + 24u);		// count the wave fmt character as part of fmt data, but not the "RIFF" or filelength fields
+			uint dwFileLength = (4u + fmtChunkDataLength + headerChunkTotalLength + dataChunkTotalLength + 17u);		// count the wave fmt character as part of fmt data, but not the "RIFF" or filelength fields
 
 			// When writing to files, most binary data is written in little-endian.
 			bw.Write(Encoding.ASCII.GetBytes("RIFF"));	// everything before the first RIFF chunk is IGNORED

@@ -4,27 +4,6 @@ using System.Collections.Generic;
 namespace WfmGeneration
 {
     /// <summary>
-    /// Standard shapes for generated noise
-    /// </summary>
-    public enum NoiseShape
-    {
-        /// <summary>
-        /// white noise - no filter applied
-        /// </summary>
-        White,
-
-        /// <summary>
-        /// pink noise, 1/f filter with -3 dB/octave
-        /// </summary>
-        Pink,
-
-        /// <summary>
-        /// band-sliced noise, 1/f filter then band-limiting filter and soft clip
-        /// </summary>
-        Bs
-    }
-
-    /// <summary>
     /// noise generator for white, pink or bandslice noise
     /// </summary>
     public class NoiseGenerator

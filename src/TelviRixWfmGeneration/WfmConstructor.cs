@@ -87,7 +87,7 @@ namespace WfmGeneration
                 builder.Append('|');
                 foreach (var t in hashBytes)
                 {
-                    builder.Append(t.ToString("X"));
+                    builder.Append(t.ToString("X2"));
                 }
 
                 builder.Append('|');
