@@ -15,18 +15,13 @@ namespace WfmGeneration.Tests
             typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { args });
         }
 
-        private static Program.WaveformDescr Find(Program.WaveformDescr[] list, string baseName)
-        {
-            return list.Single(d => d.BaseName == baseName);
-        }
-
         [Fact]
         public void All_WritesStereoAndMonoWaveformsIntoTheCurrentFolder()
         {
             using (new TempFolder())
             {
                 // as /all does, at its first rate and bit depth, then for the mono list
-                new Program.WfmConstructor(44100, 16, 2).MakeWfm(Find(Program.Waveforms, "Channel_ID_2"), "");
+                new Program.WfmConstructor(44100, 16, 2).MakeWfm(Program.Waveforms.Single(d => d.BaseName == "Channel_ID_2"), "");
                 new Program.WfmConstructor(48000, 24, 1).MakeWfm(Program.MonoWaveforms[0], "");
 
                 int[][] stereo = Wav.Read("Channel_ID_2_44k.16_2.wav", 2, 44100, 16);

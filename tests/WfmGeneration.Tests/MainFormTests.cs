@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -22,7 +21,7 @@ namespace WfmGeneration.Tests
         }
 
         /// <summary>
-        /// Runs <paramref name="action"/> while a modal window is open, then closes every window but the form.
+        /// Runs <paramref name="action"/> on the first window besides the form once one is open (a modal one).
         /// </summary>
         private static void WhileModal(Form form, Action<Form> action)
         {
