@@ -241,6 +241,7 @@ namespace WfmGeneration
 
     private void comboBoxNumChannels_SelectedIndexChanged (object sender, EventArgs e)
     {
+      EnableCrosstalk ();
       if (Int32.Parse (comboBoxNumChannels.Text) > 2)
       {
         checkedListBoxWaveforms.Enabled = false;
@@ -252,8 +253,6 @@ namespace WfmGeneration
         buttonGenerateWaveforms.Enabled = checkedListBoxWaveforms.CheckedItems.Count > 0 ||
                                 checkedListBoxMultichannelWfms.CheckedItems.Count > 0;
       }
-
-      EnableCrosstalk ();
     }
 
     private void fileBrowseButton_Click (object sender, EventArgs e)

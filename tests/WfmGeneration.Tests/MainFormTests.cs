@@ -175,9 +175,11 @@ namespace WfmGeneration.Tests
                 var waveforms = Get<CheckedListBox>(form, "checkedListBoxWaveforms");
                 Func<int> crosstalk = () => waveforms.Items.Cast<Program.WaveformDescr>().Count(d => d.BaseName.Contains("Crosstalk"));
                 Assert.Equal(0, crosstalk());
+                Tick(waveforms, "Reference Level (-6 dB)");
                 channels.SelectedItem = 2;
                 Assert.Equal(6, crosstalk());
                 Assert.True(waveforms.Enabled);
+                Assert.False(Get<Button>(form, "buttonGenerateWaveforms").Enabled);
 
                 channels.SelectedItem = 3;
                 Assert.False(waveforms.Enabled);
