@@ -173,24 +173,25 @@ namespace WfmGeneration.Tests
                 form.Show();
                 var channels = Get<ComboBox>(form, "comboBoxNumChannels");
                 var waveforms = Get<CheckedListBox>(form, "checkedListBoxWaveforms");
+                var generate = Get<Button>(form, "buttonGenerateWaveforms");
                 Func<int> crosstalk = () => waveforms.Items.Cast<Program.WaveformDescr>().Count(d => d.BaseName.Contains("Crosstalk"));
                 Assert.Equal(0, crosstalk());
                 Tick(waveforms, "Reference Level (-6 dB)");
                 channels.SelectedItem = 2;
                 Assert.Equal(6, crosstalk());
                 Assert.True(waveforms.Enabled);
-                Assert.False(Get<Button>(form, "buttonGenerateWaveforms").Enabled);
+                Assert.False(generate.Enabled);
 
                 channels.SelectedItem = 3;
                 Assert.False(waveforms.Enabled);
-                Assert.False(Get<Button>(form, "buttonGenerateWaveforms").Enabled);
+                Assert.False(generate.Enabled);
                 Tick(waveforms, "Channel ID");
                 Get<CheckedListBox>(form, "checkedListBoxMultichannelWfms").SetItemChecked(0, true);
                 Get<ComboBox>(form, "comboBoxSampleRate").SelectedItem = 8000;
                 Get<RadioButton>(form, "radioButton16Bit").Checked = true;
                 Get<TextBox>(form, "textBoxOutputFolder").Text = folder.Path;
 
-                Get<Button>(form, "buttonGenerateWaveforms").PerformClick();
+                generate.PerformClick();
 
                 string file = Path.Combine(folder.Path, "Channel_ID_MultiChannel_8k.16_3.wav");
                 Assert.Equal(new[] { file }, Directory.GetFiles(folder.Path));
