@@ -91,7 +91,7 @@ namespace WfmGeneration {
 
 		public void GenerateSquare(double duration, int samplesPerHalfCycle, double ampl) {
 			int numSamples = (int)(duration * _sampleRate + 0.5);
-			int numWaveforms = numSamples / samplesPerHalfCycle;
+			int numWaveforms = numSamples / (2 * samplesPerHalfCycle);
 
 			for (int waveCount = 0; waveCount < numWaveforms; ++waveCount) {
 				for (int ch = 0; ch < _numChannels; ++ch) {
@@ -218,8 +218,8 @@ namespace WfmGeneration {
 			int numSamples = (int)(duration * _sampleRate + 0.5);
 			int numTones = freqs[0].Length;
 			var incs = new double[numTones];
-			var phases = (double[])initialPhases.Clone();
 			for (int ch = 0; ch < _numChannels; ch++) {
+				var phases = (double[])initialPhases.Clone();
 				for (int tone = 0; tone < numTones; tone++)
 					incs[tone] = freqs[ch][tone] / _sampleRate;
 
@@ -488,6 +488,8 @@ namespace WfmGeneration {
 		}
 
 		private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {
+			if (e.Error != null)
+				MessageBox.Show(this, e.Error.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			if (InvokeRequired) {
 				// It's on a different thread, so use Invoke.
 				Invoke(new MethodInvoker(Close));

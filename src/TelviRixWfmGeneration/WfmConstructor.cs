@@ -74,7 +74,7 @@ namespace WfmGeneration
                 }
 
                 byte[] hashBytes;
-                var md5 = new MD5CryptoServiceProvider();
+                using (var md5 = new MD5CryptoServiceProvider())
                 using (var file = new FileStream(filename, FileMode.Open, FileAccess.Read))
                 {
                     hashBytes = md5.ComputeHash(file);

@@ -116,6 +116,23 @@ namespace WfmGeneration.Tests
             }
         }
 
+        [Fact]
+        public void Generate_WhenAFileCannotBeWritten_ShowsTheError()
+        {
+            using (var folder = new TempFolder())
+            {
+                Directory.CreateDirectory(Path.Combine(folder.Path, "Channel_ID_2_8k.16_1.wav"));
+                var wfms = new[] { Program.Waveforms.Single(d => d.BaseName == "Channel_ID_2") };
+                using (var dialog = new ProgressDialog(wfms, 8000, 16, 1, folder.Path))
+                {
+                    string title = null;
+                    WhileModal(dialog, box => { title = box.Text; box.Close(); });
+                    dialog.ShowDialog();
+                    Assert.Equal("Creating .WAV Files", title);
+                }
+            }
+        }
+
         [Theory]
         [InlineData("")]
         [InlineData("missing")]

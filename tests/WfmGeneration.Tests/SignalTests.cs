@@ -59,6 +59,25 @@ namespace WfmGeneration.Tests
         }
 
         [Fact]
+        public void Square_KeepsItsLengthAndPerChannelMultitones_StartEachChannelAtItsPhases()
+        {
+            var gen = new SignalGenerator(1, 48000, 30.0, false);
+            Program.Waveforms.Single(d => d.BaseName == "Square").GenerateSignal(gen, 24);
+            List<double> square = gen.Samples[0];
+            Assert.Equal(30 * 48000, square.Count);
+            Assert.Equal(24, square.TakeWhile(s => s > 0).Count());
+            Assert.Equal(24, square.Skip(24).TakeWhile(s => s < 0).Count());
+
+            gen = new SignalGenerator(2, 48000, 0.01, false);
+            gen.GenerateMultitone(0.01, new[] { new[] { 1000.0, 51.0 }, new[] { 2000.0, 52.0 } }, new[] { 0.1, 0.01 });
+            for (int ch = 0; ch < 2; ch++)
+            {
+                Assert.Equal(0.1 * Math.Sin(2 * Math.PI * (ch + 1) * 1000 / 48000) + 0.01 * Math.Sin(2 * Math.PI * (51 + ch) / 48000),
+                             gen.Samples[ch][0], 9);
+            }
+        }
+
+        [Fact]
         public void Noise_HasTheSpectrumAndPeaksOfItsShape()
         {
             var stats = new Dictionary<NoiseShape, double[]>();
