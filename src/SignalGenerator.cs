@@ -178,25 +178,25 @@ namespace WfmGeneration {
 		}
 
 		public void GenerateMultitone(double duration, double[] freqs, double[] ampls) {
-			int numChannels = freqs.Length;
-			var startPhases = new double[numChannels];
+			int numTones = freqs.Length;
+			var startPhases = new double[numTones];
 			GenerateMultitone(duration, freqs, ampls, startPhases);
 		}
 		public void GenerateMultitone(double duration, double[] freqs, double[] ampls, double[] initialPhases) {
 			int numSamples = (int)(duration * _sampleRate + 0.5);
-			int numChannels = freqs.Length;
-			var incs = new double[numChannels];
+			int numTones = freqs.Length;
+			var incs = new double[numTones];
 			var phases = (double[])initialPhases.Clone();
-			for (int ch = 0; ch < numChannels; ch++)
-				incs[ch] = freqs[ch] / _sampleRate;
+			for (int tone = 0; tone < numTones; tone++)
+				incs[tone] = freqs[tone] / _sampleRate;
 
 			for (int i = 0; i < numSamples; i++) {
 				double value = 0.0;
-				for (int ch = 0; ch < numChannels; ch++) {
-					phases[ch] += incs[ch];
-					if (phases[ch] > 1.0)
-						phases[ch] -= (int)phases[ch];
-					value += ampls[ch] * Math.Sin(phases[ch] * 2 * Math.PI);
+				for (int tone = 0; tone < numTones; tone++) {
+					phases[tone] += incs[tone];
+					if (phases[tone] > 1.0)
+						phases[tone] -= (int)phases[tone];
+					value += ampls[tone] * Math.Sin(phases[tone] * 2 * Math.PI);
 				}
 				for (int ch = 0; ch < _numChannels; ch++)
 					_samples[ch].Add(value);
@@ -207,8 +207,8 @@ namespace WfmGeneration {
 		/// Generate a mixture of independent multitones on each channel.
 		/// </summary>
 		public void GenerateMultitone(double duration, double[][] freqs, double[] ampls) {
-			int numChannels = freqs[0].Length;
-			var startPhases = new double[numChannels];
+			int numTones = freqs[0].Length;
+			var startPhases = new double[numTones];
 			GenerateMultitone(duration, freqs, ampls, startPhases);
 		}
 		/// <summary>

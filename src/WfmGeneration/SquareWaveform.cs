@@ -13,9 +13,9 @@ namespace WfmGeneration
 
             public override void GenerateSignal(SignalGenerator gen, int bitDepth)
             {
-                int N = (int)Math.Round((gen.SampleRate / 1000.0) / 2.0);
+                int samplesPerHalfCycle = (int)Math.Round((gen.SampleRate / 1000.0) / 2.0);
                 gen.AddSilence();
-                gen.GenerateSquare(LengthInSec, N, MaxAmpl(bitDepth));
+                gen.GenerateSquare(LengthInSec, samplesPerHalfCycle, MaxAmpl(bitDepth));
                 gen.AddSilence();
             }
         }

@@ -36,8 +36,8 @@ namespace WfmGeneration
             {
                 get
                 {
-                    const double loopLength = 5.0; // 5 seconds long
-                    double totalLength = loopLength;
+                    const double PilotLength = 5.0; // 5 seconds long
+                    double totalLength = PilotLength;
 
                     foreach (double isoFreq in IsoFreq.IncreasingIsoSeries(20.0, CurrentSampleRate / 2.0, _isoSeries, _isoDivisor))
                     {
