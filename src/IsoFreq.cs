@@ -18,7 +18,7 @@ namespace WfmGeneration
       }
     }
 
-    public static System.Collections.Generic.IEnumerable<double> IncreasingIsoSeries(
+    public static IEnumerable<double> IncreasingIsoSeries(
       double f0, double f1, int series, int divisor)
     {
       f0 *= 0.98;

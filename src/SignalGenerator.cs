@@ -293,8 +293,7 @@ namespace WfmGeneration {
 						val = negClip;
 
 					// Round to the nearest integer sample value.
-					int outputVal = (int)Math.Round(val);
-					output[ch][i] = outputVal;
+					output[ch][i] = (int)Math.Round(val);
 				}
 			}
 			return output;
@@ -409,8 +408,7 @@ namespace WfmGeneration {
 				bw.Write(Encoding.ASCII.GetBytes("TelviRix5"));
 				bw.Write(8 * pulseLengths.Length);	// byte count of the pulse lengths that follow
 				foreach (var x in pulseLengths) {
-					double d = (double) x;
-					bw.Write(d);
+					bw.Write(x);
 				}
 			}
 			bw.Write(Encoding.ASCII.GetBytes("data"));	// 4 characters in the "data" string to indicate a data chunk
@@ -616,7 +614,7 @@ namespace WfmGeneration {
 	#endregion
 }
 
-#region Resources.cs - used to localize all error messages ----------------------a
+#region Resources.cs - used to localize all error messages ----------------------
 
 namespace WfmGeneration.Properties {
 	/// <summary>

@@ -35,9 +35,8 @@ namespace WfmGeneration
                 gen.Generate(PilotLength, PilotFrequency, ampl);
 
                 bool firstPoint = true;
-                foreach (double iso in IsoFreq.IncreasingIsoSeries(20.0, 20000.0, _isoSeries, _isoDivisor))
+                foreach (double freq in IsoFreq.IncreasingIsoSeries(20.0, 20000.0, _isoSeries, _isoDivisor))
                 {
-                    double freq = iso;
                     double length = ComputeStepLength(firstPoint, freq);
                     firstPoint = false;
 
@@ -54,9 +53,8 @@ namespace WfmGeneration
                     double result = PilotLength;
 
                     bool firstPoint = true;
-                    foreach (double iso in IsoFreq.IncreasingIsoSeries(20.0, 20000.0, _isoSeries, _isoDivisor))
+                    foreach (double freq in IsoFreq.IncreasingIsoSeries(20.0, 20000.0, _isoSeries, _isoDivisor))
                     {
-                        double freq = iso;
                         result += ComputeStepLength(firstPoint, freq);
                         firstPoint = false;
                     }

@@ -22,9 +22,8 @@ namespace WfmGeneration
                 const double PilotLength = 5.0;
                 gen.AddSilence();
                 gen.Generate(PilotLength, PilotFrequency, ampl);
-                foreach (double isoFreq in IsoFreq.IncreasingIsoSeries(20.0, CurrentSampleRate / 2.0, _isoSeries, _isoDivisor))
+                foreach (double freq in IsoFreq.IncreasingIsoSeries(20.0, CurrentSampleRate / 2.0, _isoSeries, _isoDivisor))
                 {
-                    double freq = isoFreq;
                     double length = ComputeStepLength(freq, _isShort);
 
                     gen.Generate(length, freq, ampl);
@@ -39,9 +38,8 @@ namespace WfmGeneration
                     const double PilotLength = 5.0; // 5 seconds long
                     double totalLength = PilotLength;
 
-                    foreach (double isoFreq in IsoFreq.IncreasingIsoSeries(20.0, CurrentSampleRate / 2.0, _isoSeries, _isoDivisor))
+                    foreach (double freq in IsoFreq.IncreasingIsoSeries(20.0, CurrentSampleRate / 2.0, _isoSeries, _isoDivisor))
                     {
-                        double freq = isoFreq;
                         totalLength += ComputeStepLength(freq, _isShort);
                     }
 
