@@ -18,12 +18,12 @@ namespace WfmGeneration
                 double[][] sets = new[] {new[] { ampl, 0.0 }, new[] { 0.0, ampl }};
 
                 // pilot tone of length 5 sec
-                gen.Generate(5.0, 997.0, sets[0]);
+                gen.Generate(PilotToneLengthSec, 997.0, sets[0]);
 
                 gen.Generate(2.0, 997.0, sets[1]);
 
                 // pilot tone again, length 5 sec
-                gen.Generate(5.0, 997.0, sets[0]);
+                gen.Generate(PilotToneLengthSec, 997.0, sets[0]);
 
                 gen.Generate(2.0, 997.0, sets[1]);
             }

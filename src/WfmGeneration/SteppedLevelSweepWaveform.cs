@@ -37,9 +37,7 @@ namespace WfmGeneration
             {
                 get {
                     // pilot tone + 23 ( 0, -5, -10 ... -110 ) steps
-                    const double pilotToneLengthInSec = 5.0;
-                    double result = pilotToneLengthInSec + (23 * StepLengthInSec);
-                    return result;
+                    return PilotToneLengthSec + (23 * StepLengthInSec);
                 }
             }
 
