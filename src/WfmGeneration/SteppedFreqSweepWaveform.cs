@@ -30,9 +30,8 @@ namespace WfmGeneration
             {
                 double ampl = Math.Min(Math.Pow(10.0, _amplDbfs / 20.0), MaxAmpl(bitDepth));
                 const double PilotFrequency = 997.0;
-                const double PilotLength = 5.0;
                 gen.AddSilence();
-                gen.Generate(PilotLength, PilotFrequency, ampl);
+                gen.Generate(PilotToneLengthSec, PilotFrequency, ampl);
 
                 bool firstPoint = true;
                 foreach (double freq in IsoFreq.IncreasingIsoSeries(20.0, 20000.0, _isoSeries, _isoDivisor))
@@ -49,8 +48,7 @@ namespace WfmGeneration
             {
                 get
                 {
-                    const double PilotLength = 5.0;
-                    double result = PilotLength;
+                    double result = PilotToneLengthSec;
 
                     bool firstPoint = true;
                     foreach (double freq in IsoFreq.IncreasingIsoSeries(20.0, 20000.0, _isoSeries, _isoDivisor))

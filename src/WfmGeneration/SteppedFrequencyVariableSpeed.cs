@@ -19,9 +19,8 @@ namespace WfmGeneration
             {
                 double ampl = Math.Min(Math.Pow(10.0, _amplDbfs / 20.0), MaxAmpl(bitDepth));
                 const double PilotFrequency = 997.0;
-                const double PilotLength = 5.0;
                 gen.AddSilence();
-                gen.Generate(PilotLength, PilotFrequency, ampl);
+                gen.Generate(PilotToneLengthSec, PilotFrequency, ampl);
                 foreach (double freq in IsoFreq.IncreasingIsoSeries(20.0, CurrentSampleRate / 2.0, _isoSeries, _isoDivisor))
                 {
                     double length = ComputeStepLength(freq, _isShort);
@@ -35,8 +34,7 @@ namespace WfmGeneration
             {
                 get
                 {
-                    const double PilotLength = 5.0; // 5 seconds long
-                    double totalLength = PilotLength;
+                    double totalLength = PilotToneLengthSec;
 
                     foreach (double freq in IsoFreq.IncreasingIsoSeries(20.0, CurrentSampleRate / 2.0, _isoSeries, _isoDivisor))
                     {
